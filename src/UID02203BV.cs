@@ -254,9 +254,9 @@ foreach(VContexts ZZCDFElect in ZZCDFS.ZZCDFS) {
 
     if(ZZCDFElect.getValue("CDF_TP_CODE") == "D"){
 								ctmCDF = new Ixlelin.Framework.UI.WebDateBox();
-    }else if(ZZCDFElect.getValue("CDF_CODE") == "L"){
+    }else if(ZZCDFElect.getValue("CDF_TP_CODE") == "L"){
 									ctmCDF = new Ixlelin.Framework.UI.WebCheckBox();
-    }else if(ZZCDFElect.getValue("CDF_CODE") == "N")	{
+    }else if(ZZCDFElect.getValue("CDF_TP_CODE") == "N")	{
 								ctmCDF = new Ixlelin.Framework.UI.WebFloatBox();
     }else{
 						ctmCDF = new Ixlelin.Framework.UI.WebTextBox();
