@@ -171,7 +171,8 @@ namespace Ixlelin.Framework.UI
 		/// <summary>The field; one not editable is read-only and still posted. zzNew marks what New empties.</summary>
 		public virtual string Html(bool editable, bool emptiedByNew)
 		{
-			return "<input type=\"" + (STATUS_CODE == "HIDDEN" ? "hidden" : InputType) + "\" name=\"" + Name + "\" value=\"" + Encode(Text) + "\""
+			string type = STATUS_CODE == "HIDDEN" ? "hidden" : InputType;
+			return "<input type=\"" + type + "\" name=\"" + Name + "\" value=\"" + Encode(Text) + "\"" + (type == "number" ? " step=\"any\"" : "")
 				+ (editable ? "" : " readonly") + (emptiedByNew ? " class=\"zzNew\"" : "") + " />";
 		}
 
@@ -188,9 +189,15 @@ namespace Ixlelin.Framework.UI
 
 	public class WebTextBox : AComponent { }
 
-	public class WebDigitBox : AComponent { }
+	public class WebDigitBox : AComponent
+	{
+		protected override string InputType
+		{
+			get { return "number"; }
+		}
+	}
 
-	public class WebFloatBox : AComponent { }
+	public class WebFloatBox : WebDigitBox { }
 
 	public class WebDateBox : AComponent
 	{
