@@ -76,7 +76,6 @@ namespace Dot.StreamObject
 
 		public bool Writeable
 		{
-			get { return _Transaction != null; }
 			set { if (value && _Transaction == null) _Transaction = _Connection.BeginTransaction(); }
 		}
 
@@ -408,7 +407,6 @@ namespace Dot.StreamObject
 
 		public object this[string name]
 		{
-			get { return _Row[name]; }
 			set { _Row[name] = value; }
 		}
 
