@@ -75,7 +75,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data ["LOOKUP_COLUMN_NAME"] = "AP_DT";
 
 					_UID02203BV.ZZPanels ["UID02203B", "lookup"] = _UID02203BV.ZZLookup;
-					_UID02203BV.ZZPanels ["UID02203B", "column"] = _UID02203BV.ZZLookup;
+					_UID02203BV.ZZPanels ["UID02203B", "column"] = _UID02203BV.ZZWebOption;
 				}
 			}
 			else if (cDefined_Code == "PICKUP")

@@ -70,6 +70,12 @@ namespace UID02203B.Tests
             Assert.Equal("S2", page["ZZVIEW_STAGEU_CODE"]);
             Assert.Equal("AP0001-003", page["Txt_APRDTLM_AP_DT"]);
             Assert.Single(page.Grid());
+
+            page = Page.Get(Start).Post("RETRIEVE:LOOKUP", "VIEW", "", false, "Txt_Quick_Field", "", "Txt_Quick_Lookup", "ink");
+            page = page.Post("RETRIEVE:ACTIVETAB", "VIEW", "", false, "Txt_Quick_Lookup", "", "Txt_Quick_Field", "");
+            Assert.Equal("ink", page["Txt_Quick_Lookup"]);
+            Assert.Equal("ZZLOOKUP_ANY_COLUMN", page["Txt_Quick_Field"]);
+            Assert.Equal(3, page.Grid().Count);
         }
 
         [Fact]
