@@ -278,10 +278,12 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception e)
 			{
+				_UID02203BV.Exceptions.Add(new LogisticException("UID02203B", e.GetType().Name, e.Message));
+
 				ZZTrace.Error(ZFILE_NAME, e);
 
               	try	{ Trans.RollBack(); }
-				catch (Exception)	{ }
+				catch (Exception ex)	{ ZZTrace.Error(ZFILE_NAME, ex); }
 			}
 			finally
 			{

@@ -104,6 +104,9 @@ namespace UID02203B.Tests
             Page page = Page.Get(Start).Click("Next").Click("Edit");
             Assert.True(page.Editable("Txt_APRDTLM_AP_CCY_AMT"));
             Assert.False(page.Editable("Txt_APRDTLM_AP_NO"));
+            Page refused = page.Click("Save", "Txt_APRDTLM_AP_CCY_AMT", "79228162514264337593543950335");
+            Assert.Contains("UID02203B OverflowException", refused.Html);
+            Assert.Equal("UPDATE", refused["ZZVIEW_STATUS_CODE"]);
             page = page.Click("Save", "Txt_APRDTLM_AP_CCY_AMT", "60");
             Assert.Equal(468m, decimal.Parse(page["Txt_APRDTLM_AP_DET_AMT"]));
             Assert.Equal(568m, decimal.Parse(page["Txt_VARIABLE_AP_DR_AMT"]));
