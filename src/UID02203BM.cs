@@ -431,7 +431,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objQueryRow = new QueryRows(Trans);
             objQueryRow.CommandText = ozzQLite.SQLStatement;
-            objQueryRow.Top = 10;
+            objQueryRow.Top = objSQLStatement.Restrict;
             objQueryRow.Open();
 
             Wxf outWxf = new Wxf();
@@ -1077,6 +1077,7 @@ namespace Ixlelin.UserPanel
             objCondition = objRetrieveEntity.NewCondition();
             objCondition.Equals("AP_DT", _Entity.AP_DT);
 
+            _DataPermission.TABLE_NAME = "APRDTLM";
             _DataPermission.UpdateCondition(objCondition);
 
             EntityObject objEntity = Trans.RetrieveEntity(objRetrieveEntity);

@@ -226,6 +226,11 @@ namespace UID02203B.Tests
             key.DecodeBase64 = true;
             key.Split();
             Assert.Equal("AP0001-002", key["AP_DT"]);
+
+            for (int i = 1; i <= 8; i++) Execute("INSERT INTO APRDTLM (AP_DT, AP_NO) VALUES (@p0, 'AP0003')", "AP0003-00" + i);
+            args = new XEventArgs();
+            args.Top = 20;
+            Assert.Equal(12, Model().Search(args, new UID02203BE()).Wxf.Rows.Count);
         }
 
         [Fact]
