@@ -439,9 +439,7 @@ namespace Ixlelin.UserPanel
 
             foreach (AttributeMapping objAttributeMapping in ozzQLite.AttributeMappings) {
 
-                AttributeMapping attr2 = objAttributeMapping;
-
-                outWxf.XDeclare(attr2);
+                outWxf.XDeclare(objAttributeMapping);
 
             }
 
@@ -460,12 +458,11 @@ namespace Ixlelin.UserPanel
                 i = 0;
                 foreach (AttributeMapping objAttributeMapping in ozzQLite.AttributeMappings) {
 
-                    AttributeMapping attr2 = objAttributeMapping;
-                    object getData = objQueryRow[i];
+                    object objValue = objQueryRow[i];
 
-                    outWxf[attr2.Name] = getData;
+                    outWxf[objAttributeMapping.Name] = objValue;
 
-                    ozzColumn.getDefault(attr2.TableName, attr2.ColumnName);
+                    ozzColumn.getDefault(objAttributeMapping.TableName, objAttributeMapping.ColumnName);
 
                     if (ozzColumn.PK_COLUMN_BIT)
                     {
@@ -475,7 +472,7 @@ namespace Ixlelin.UserPanel
                             PK_DATA = PK_DATA + "|";
                         }
 
-                        PK_DATA = PK_DATA + ZZGeneral.Base64Encoder(attr2.ColumnName + "=" + getData);
+                        PK_DATA = PK_DATA + ZZGeneral.Base64Encoder(objAttributeMapping.ColumnName + "=" + objValue);
 
                     }
 
