@@ -597,21 +597,21 @@ namespace Ixlelin.UserPanel
 
                     strLOOKUP_COLUMN_NAME = strLOOKUP_COLUMN_NAME + ";";
 
-                    string[] strLoopUpEN = strLOOKUP_COLUMN_NAME.Split(';');
+                    string[] strLOOKUP_COLUMNS = strLOOKUP_COLUMN_NAME.Split(';');
 
-                    for (int i = 0; i < strLoopUpEN.Length; i++)
+                    for (int i = 0; i < strLOOKUP_COLUMNS.Length; i++)
                     {
 
-                        string strLoopUpENn = strLoopUpEN[i];
+                        string strLOOKUP_COLUMN = strLOOKUP_COLUMNS[i];
 
                         if (objEventArgs.Data.Count > 1)
                         {
                             Condition objCondition2 = objCondition.NewCondition() as Condition;
-                            objCondition2.Expression(strLoopUpENn, strLOOKUP_DATA);
+                            objCondition2.Expression(strLOOKUP_COLUMN, strLOOKUP_DATA);
                         }
                         else
                         {
-                            objCondition.Expression(strLoopUpENn, strLOOKUP_DATA);
+                            objCondition.Expression(strLOOKUP_COLUMN, strLOOKUP_DATA);
                         }
 
                     }
