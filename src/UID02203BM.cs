@@ -215,21 +215,21 @@ namespace Ixlelin.UserPanel
             //---------------
             //Verify Order & Detail Status Error
 
-            CriteriaRetrieve ozzRetrieveEntity2 = new CriteriaRetrieve(typeof(APRHDTMEntity));
-            objCondition = ozzRetrieveEntity2.NewCondition();
+            CriteriaRetrieve ozzRetrieveHeader = new CriteriaRetrieve(typeof(APRHDTMEntity));
+            objCondition = ozzRetrieveHeader.NewCondition();
             objCondition.Equals("AP_NO", _Entity.AP_NO);
 
-            EntityObject objEntity22 = Trans.RetrieveEntity(ozzRetrieveEntity2);
+            EntityObject objHeaderEntity = Trans.RetrieveEntity(ozzRetrieveHeader);
 
-            if (objEntity22 != null)
+            if (objHeaderEntity != null)
             {
 
-                APRHDTMEntity objAPRHDTM = (APRHDTMEntity)objEntity22;
+                APRHDTMEntity objAPRHDTM = (APRHDTMEntity)objHeaderEntity;
 
-                ZZStatusCheck pObj = new ZZStatusCheck();
-                pObj.Trans = Trans;
-                if (!pObj.Validate("ODTP_CODE_DT", objAPRHDTM.ODTP_STATUS, _Entity.ATVT_CODE)) {
-                    throw new LogisticException("ODTP_STATUS", pObj.Caption, objAPRHDTM.ODTP_STATUS);
+                ZZStatusCheck ozzStatusCheck = new ZZStatusCheck();
+                ozzStatusCheck.Trans = Trans;
+                if (!ozzStatusCheck.Validate("ODTP_CODE_DT", objAPRHDTM.ODTP_STATUS, _Entity.ATVT_CODE)) {
+                    throw new LogisticException("ODTP_STATUS", ozzStatusCheck.Caption, objAPRHDTM.ODTP_STATUS);
                 }
 
             }
@@ -1266,22 +1266,22 @@ namespace Ixlelin.UserPanel
             else
             {
 
-                CriteriaRetrieve ozzRetrieveEntity2 = new CriteriaRetrieve(typeof(APRHDTMEntity));
-                objCondition = ozzRetrieveEntity2.NewCondition();
+                CriteriaRetrieve ozzRetrieveHeader = new CriteriaRetrieve(typeof(APRHDTMEntity));
+                objCondition = ozzRetrieveHeader.NewCondition();
                 objCondition.Equals("AP_NO", _Entity.AP_NO);
 
-                EntityObject objEntity22 = Trans.RetrieveEntity(ozzRetrieveEntity2);
+                EntityObject objHeaderEntity = Trans.RetrieveEntity(ozzRetrieveHeader);
 
-                if (objEntity22 != null)
+                if (objHeaderEntity != null)
                 {
 
-                    APRHDTMEntity objAPRHDTM = (APRHDTMEntity)objEntity22;
+                    APRHDTMEntity objAPRHDTM = (APRHDTMEntity)objHeaderEntity;
 
-                    ZZStatusCheck pObj = new ZZStatusCheck();
-                    pObj.Trans = Trans;
-                    if (!pObj.Validate("ODTP_CODE_DT", objAPRHDTM.ODTP_STATUS, _Entity.ATVT_CODE))
+                    ZZStatusCheck ozzStatusCheck = new ZZStatusCheck();
+                    ozzStatusCheck.Trans = Trans;
+                    if (!ozzStatusCheck.Validate("ODTP_CODE_DT", objAPRHDTM.ODTP_STATUS, _Entity.ATVT_CODE))
                     {
-                        throw new LogisticException("ODTP_STATUS", pObj.Caption, objAPRHDTM.ODTP_STATUS);
+                        throw new LogisticException("ODTP_STATUS", ozzStatusCheck.Caption, objAPRHDTM.ODTP_STATUS);
                     }
 
                 }
