@@ -108,8 +108,8 @@ namespace Ixlelin.UserPanel
 
             }
 
-            string iSIGN_CODE = "{D,C}";
-            if (iSIGN_CODE.IndexOf(_Entity.SIGN_CODE) < 0)
+            string strSIGN_CODES = "{D,C}";
+            if (strSIGN_CODES.IndexOf(_Entity.SIGN_CODE) < 0)
             {
                 _Entity.Exceptions.Add(new LogisticException("SIGN_CODE", "InvalidData", _Entity.SIGN_CODE));
             }
