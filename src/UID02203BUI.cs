@@ -302,7 +302,6 @@ namespace Ixlelin.UserPanel
 			_UID02203BV.OnInit(objHttpContext);
 
 			DbName = _UID02203BV.DbName;
-			DbName = _UID02203BV.DbName;
 
 			ZZEventArgs = _UID02203BV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02203BV.ZZVIEW_STATUS_CODE;
