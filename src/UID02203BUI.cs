@@ -213,8 +213,8 @@ namespace Ixlelin.UserPanel
 			if (oEntity.Exceptions.Count == 0)
 			{
 				Trans.Commit();
-				// After a committed delete the page reloads through OnRetrieve with a code that
-				// matches none of its branches, so only the parent AP_NO drives the retrieve.
+				// After a committed delete the page shows the line that followed the deleted one, if any:
+				// NEXT from its AP_DT, within the parent AP_NO.
 				OnRetrieve("NEXT");
 				_UID02203BV.ZZVIEW_STATUS_CODE = _UID02203BV.ZZEventStatus;
 				_UID02203BV.ZZVIEW_STAGEU_CODE = _UID02203BV.ZZEventStage;
