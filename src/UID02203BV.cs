@@ -166,14 +166,14 @@ DbName = ZZGeneral.DbName();
 		oWindow.ZZLiveBlock = ZZLiveBlock;
 		oWindow.LOGON_LANG = LOGON_LANG;
 		//--------
-		ZZSetting setBySetting = new ZZSetting();setBySetting.Trans = Trans;
+		ZZSetting objSetting = new ZZSetting();objSetting.Trans = Trans;
 		//--------- 言語区分に従ってキャプションを作る --
     _Captions.LoadCaption();    
   	//--------------------------------------------
 		_WebOption.Name = "Txt_Quick_Field";
 		_WebOption.STATUS_CODE = "VIEW";
 		_WebOption.VIEW_STATUS_CODE = "VIEW";
-    	bool _LOOKUP_ANY_COLUMN  = setBySetting.getBoolean("ZZLOOKUP_ANY_COLUMN","YES");
+    	bool _LOOKUP_ANY_COLUMN  = objSetting.getBoolean("ZZLOOKUP_ANY_COLUMN","YES");
 		//--------------------------------------------
 		if(_LOOKUP_ANY_COLUMN){
 		   _WebOption.Add("ZZLOOKUP_ANY_COLUMN",_Captions.Caption(UID_CODE,"lbl_ZZLOOKUP_ANY_COLUMN"));
@@ -373,15 +373,15 @@ foreach(VContexts ZZCDFElect in ZZCDFS.ZZCDFS) {
   		dbBTNS.Process();
 		objWebBTNS = dbBTNS.XWebBTNS;
 		
-		ZZBTNS vexBTNS = new ZZBTNS();
-		vexBTNS.BTNS_CODE = "UID02203B_FUNS;Basic_VFS";
-		vexBTNS.UID_CODE = UID_CODE;
-		vexBTNS.BTN_CLASS_CODE = "FUNS";
-		vexBTNS.Trans = Trans;
-		vexBTNS.DATA_STATUS_CODE = _UID02203BEntity.DATA_STATUS_CODE;
-		vexBTNS.Process();
+		ZZBTNS FunsBTNS = new ZZBTNS();
+		FunsBTNS.BTNS_CODE = "UID02203B_FUNS;Basic_VFS";
+		FunsBTNS.UID_CODE = UID_CODE;
+		FunsBTNS.BTN_CLASS_CODE = "FUNS";
+		FunsBTNS.Trans = Trans;
+		FunsBTNS.DATA_STATUS_CODE = _UID02203BEntity.DATA_STATUS_CODE;
+		FunsBTNS.Process();
 
-		if(vexBTNS.BTNS != null){
+		if(FunsBTNS.BTNS != null){
 		}
 		ZZBTNS PrBTNS = new ZZBTNS();
 		PrBTNS.BTNS_CODE = "ADVANCE;UID02203B";
